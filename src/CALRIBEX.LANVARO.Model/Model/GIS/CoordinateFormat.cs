@@ -1,0 +1,8 @@
+namespace CALRIBEX.LANVARO.Model.GIS
+{
+    public enum CoordinateFormat
+    {
+        Degree,
+        Radiant
+    }
+}

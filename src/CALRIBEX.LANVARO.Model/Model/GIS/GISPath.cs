@@ -1,0 +1,16 @@
+#region Using Directives
+
+using CALRIBEX.LANVARO.Model.Attribute;
+
+#endregion
+
+namespace CALRIBEX.LANVARO.Model.GIS
+{
+    public enum GISPathType
+    {
+        Driving,
+        Bicycling,
+        Transit,
+        Walking
+    }
+}

@@ -1,0 +1,11 @@
+namespace CALRIBEX.LANVARO.Model.GIS
+{
+    public interface ICustomMarker
+    {
+        #region Methods
+
+        string GetMarkerUrl();
+
+        #endregion
+    }
+}

@@ -1,0 +1,6 @@
+namespace CALRIBEX.LANVARO.Model.GIS
+{
+    public interface IGISObject
+    {
+    }
+}

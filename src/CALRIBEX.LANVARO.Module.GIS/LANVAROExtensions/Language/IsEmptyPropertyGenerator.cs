@@ -1,0 +1,30 @@
+#region Using Directives
+
+using CALRIBEX.LANVARO.Model;
+using CALRIBEX.LANVARO.Model.GIS;
+using System.Linq.Expressions;
+
+#endregion
+
+namespace CALRIBEX.LANVARO.Linq
+{
+    public class IsEmptyPropertyGenerator: Model.IQueryPropertyTranslator
+    {
+        public Expression GetExpression(Expression targetObject)
+        {
+            MemberExpression lat = Expression.Property(targetObject, nameof(Coordinate.Latitude));
+            MemberExpression lon = Expression.Property(targetObject, nameof(Coordinate.Longitude));
+
+            ConstantExpression doubleZero = Expression.Constant(0d, typeof(double));
+            ConstantExpression nullConst = Expression.Constant(null);
+
+            BinaryExpression fistConditional = Expression.Equal(lat, doubleZero);
+            BinaryExpression secondConditional = Expression.Equal(lon, doubleZero);
+            BinaryExpression thirthConditional = Expression.Equal(targetObject, nullConst);
+            BinaryExpression firstSubcondition = Expression.AndAlso(fistConditional, secondConditional);
+
+            return Expression.OrElse(thirthConditional, firstSubcondition);
+
+        }
+    }
+}

@@ -1,0 +1,7 @@
+internal static class AssemblyVersion
+{
+    public const string MAJOR_VERSION = "3";
+    public const string MINOR_VERSION = "3";
+    public const string REVISION_VERSION = "118";
+    public const string RELEASE_TYPE = "";
+}
