@@ -13,13 +13,28 @@ namespace CALRIBEX.LANVARO.Model.GIS.OpenStreetMap
 {
     public class Nominatim
     {
+        #region Properties
+
+        /// <summary>
+        /// Gets the base address of the Nominatim service: the environment variable NOMINATIM_URL, else the public service.
+        /// </summary>
+        private static string Url
+        {
+            get
+            {
+                return Environment.GetEnvironmentVariable("NOMINATIM_URL") ?? "https://nominatim.openstreetmap.org";
+            }
+        }
+
+        #endregion
+
         #region Methods
         
         public static Coordinate Geocode(string address)
         {
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create($"https://nominatim.openstreetmap.org/search?q={Uri.EscapeDataString(address ?? string.Empty)}&format=json&limit=1");
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create($"{Url}/search?q={Uri.EscapeDataString(address ?? string.Empty)}&format=json&limit=1");
                 request.AutomaticDecompression = DecompressionMethods.GZip;
                 request.UserAgent = "Other";
 
@@ -54,7 +69,7 @@ namespace CALRIBEX.LANVARO.Model.GIS.OpenStreetMap
         {
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create($"https://nominatim.openstreetmap.org/reverse?format=json&lat={location.Latitude.ToString("G", System.Globalization.CultureInfo.InvariantCulture)}&lon={location.Longitude.ToString("G", System.Globalization.CultureInfo.InvariantCulture)}&zoom=18&addressdetails=1");
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create($"{Url}/reverse?format=json&lat={Coordinate.Radiant2Degree(location.Latitude).ToString("G", System.Globalization.CultureInfo.InvariantCulture)}&lon={Coordinate.Radiant2Degree(location.Longitude).ToString("G", System.Globalization.CultureInfo.InvariantCulture)}&zoom=18&addressdetails=1");
                 request.AutomaticDecompression = DecompressionMethods.GZip;
                 request.UserAgent = "Other";
 
@@ -70,7 +85,7 @@ namespace CALRIBEX.LANVARO.Model.GIS.OpenStreetMap
                                 return new ReverseGeoCodeAddress
                                 {
                                     City = data.address.city,
-                                    Country = data.address.state,
+                                    Country = data.address.country,
                                     HouseNumber = data.address.house_number,
                                     PostalCode = data.address.postcode,
                                     Street = data.address.road

@@ -4,8 +4,6 @@ using System.Xml.Serialization;
 using Newtonsoft.Json;
 
 using CALRIBEX.LANVARO.Model.Attribute;
-using CALRIBEX.LANVARO.Model.Core;
-using CALRIBEX.LANVARO.UI.OxyPlot;
 
 namespace CALRIBEX.LANVARO.Model.GIS
 {

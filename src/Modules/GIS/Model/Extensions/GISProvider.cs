@@ -55,6 +55,19 @@ namespace CALRIBEX.LANVARO.Model.GIS.OpenStreetMap
         }
     }
 
+    class ReverseGeocodeResponseAddress
+    {
+        public string city { get; set; }
+
+        public string country { get; set; }
+
+        public string house_number { get; set; }
+
+        public string postcode { get; set; }
+
+        public string road { get; set; }
+    }
+
     class GeocodeResponse
     {
         public double lat
