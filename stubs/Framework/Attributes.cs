@@ -5,18 +5,14 @@ namespace CALRIBEX.LANVARO.Model.Attribute
 {
     public enum Availability
     {
-        View,
-        Edit
+        View
     }
 
     public class AvailabilityAttribute : System.Attribute
     {
         public AvailabilityAttribute(Availability availability)
         {
-            Availability = availability;
         }
-
-        public Availability Availability { get; private set; }
     }
 
     public class PersistedStateAttribute : System.Attribute
