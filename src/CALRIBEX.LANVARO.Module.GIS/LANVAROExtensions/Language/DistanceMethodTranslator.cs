@@ -20,7 +20,7 @@ namespace CALRIBEX.LANVARO.Linq
             MemberExpression lat1 = Expression.Property(fromCoordinatesExpression, nameof(Coordinate.Latitude));
             MemberExpression lon1 = Expression.Property(fromCoordinatesExpression, nameof(Coordinate.Longitude));
 
-            ConstantExpression eRadius = Expression.Constant(6371d, typeof(double));
+            ConstantExpression eRadius = Expression.Constant(Coordinate.EARTH_RADIUS, typeof(double));
             ConstantExpression precision = Expression.Constant(15);
 
             ConstantExpression lat2 = arguments[0] as ConstantExpression;
@@ -34,7 +34,7 @@ namespace CALRIBEX.LANVARO.Linq
             BinaryExpression formulaPart1 = Expression.Multiply(
                 Expression.Multiply(
                     Expression.Multiply(
-                        Expression.Call(cos, (Expression)lat1),
+                        Expression.Call(cos, lat1),
                         Expression.Call(cos, lat2)
                     ),
                     Expression.Call(cos, lon1)
@@ -45,7 +45,7 @@ namespace CALRIBEX.LANVARO.Linq
             BinaryExpression formulaPart2 = Expression.Multiply(
                 Expression.Multiply(
                     Expression.Multiply(
-                        Expression.Call(cos, (Expression)lat1),
+                        Expression.Call(cos, lat1),
                         Expression.Call(sin, lon1)
                     ),
                     Expression.Call(cos, lat2)
@@ -53,7 +53,7 @@ namespace CALRIBEX.LANVARO.Linq
                 Expression.Call(sin, lon2)
             );
 
-            BinaryExpression formulaPart3 = Expression.Multiply(Expression.Call(sin, (Expression)lat1), Expression.Call(sin, lat2));
+            BinaryExpression formulaPart3 = Expression.Multiply(Expression.Call(sin, lat1), Expression.Call(sin, lat2));
 
             MethodCallExpression roundFunction = Expression.Call(
                 round,
@@ -65,9 +65,7 @@ namespace CALRIBEX.LANVARO.Linq
             );
 
             MethodCallExpression distanceformulaPart1 = Expression.Call(acos, roundFunction);
-            BinaryExpression distanceformulaPart2 = Expression.Multiply(eRadius, distanceformulaPart1);
-
-            return distanceformulaPart2;
+            return Expression.Multiply(eRadius, distanceformulaPart1);
         }
     }
 }
