@@ -8,7 +8,7 @@ using System.Linq.Expressions;
 
 namespace CALRIBEX.LANVARO.Linq
 {
-    public class IsEmptyPropertyGenerator: Model.IQueryPropertyTranslator
+    public class IsEmptyPropertyGenerator: IQueryPropertyTranslator
     {
         public Expression GetExpression(Expression targetObject)
         {
@@ -18,13 +18,12 @@ namespace CALRIBEX.LANVARO.Linq
             ConstantExpression doubleZero = Expression.Constant(0d, typeof(double));
             ConstantExpression nullConst = Expression.Constant(null);
 
-            BinaryExpression fistConditional = Expression.Equal(lat, doubleZero);
+            BinaryExpression firstConditional = Expression.Equal(lat, doubleZero);
             BinaryExpression secondConditional = Expression.Equal(lon, doubleZero);
-            BinaryExpression thirthConditional = Expression.Equal(targetObject, nullConst);
-            BinaryExpression firstSubcondition = Expression.AndAlso(fistConditional, secondConditional);
+            BinaryExpression thirdConditional = Expression.Equal(targetObject, nullConst);
+            BinaryExpression firstSubcondition = Expression.AndAlso(firstConditional, secondConditional);
 
-            return Expression.OrElse(thirthConditional, firstSubcondition);
-
+            return Expression.OrElse(thirdConditional, firstSubcondition);
         }
     }
 }
