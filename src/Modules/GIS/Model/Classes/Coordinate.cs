@@ -6,9 +6,7 @@ namespace CALRIBEX.LANVARO.Model.GIS
     /// <summary>
     /// Represents a pair of coordinates (latitude and longitude)
     /// </summary>
-#pragma warning disable 659
     public class Coordinate
-#pragma warning restore 659
     {
         /// <summary>
         /// Represents an empty coordinate
@@ -89,14 +87,13 @@ namespace CALRIBEX.LANVARO.Model.GIS
         /// <returns>The distance in kilometers on the globe.</returns>
         public virtual double GetDistance(Coordinate other)
         {
-            double R = CALRIBEX.LANVARO.Model.GIS.Coordinate.EARTH_RADIUS; // Radius of the earth in km
             double dLat = other.Latitude - Latitude;
             double dLon = other.Longitude - Longitude; 
             double a = Math.Sin(dLat / 2) * Math.Sin(dLat / 2) + Math.Cos(Latitude) * Math.Cos(other.Latitude) * Math.Sin(dLon / 2) * Math.Sin(dLon / 2); 
           
             double c = 2 * Math.Asin(Math.Min(1, Math.Sqrt(a)));
 
-            return R * c; // Distance in km
+            return EARTH_RADIUS * c; // Distance in km
         }
 
         /// <summary>
