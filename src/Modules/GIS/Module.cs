@@ -10,7 +10,7 @@ namespace CALRIBEX.LANVARO.Module
 {
     class GISModule : Module
     {
-        public override void Apply(CALRIBEX.LANVARO.Mapping.ApplicationMappingConfiguration mapping)
+        public override void Apply(ApplicationMappingConfiguration mapping)
         {
             mapping.Linq.RegisterPredefinedType<Coordinate>();
             mapping.Linq.RegisterMethodTranslator<Coordinate, DistanceMethodTranslator>(i => i.GetDistance(0, 0));
@@ -25,7 +25,7 @@ namespace CALRIBEX.LANVARO.Module
             mapping.Modules.RegisterModule<GISModule>();
             mapping.Modules.ResolveModule<LANVAROWebApplication>(true)
             .RegisterWidget<Coordinate>("~/template/component/open-street-map-marker.vue")
-            .RegisterWidget<Model.GIS.PolyLine>("~/template/component/open-street-map-polyline.vue")
+            .RegisterWidget<PolyLine>("~/template/component/open-street-map-polyline.vue")
             .RegisterResourceLibrary<UIResources>("gis");
             mapping.Model.RegisterEventListener<GISCoordinateProviderEventListener>();
             mapping.Model.RegisterTitleTranslation<OpenStreetMapModelTranslation>();
@@ -63,14 +63,11 @@ namespace CALRIBEX.LANVARO.Module
                     if (!string.IsNullOrEmpty(latitude) && !string.IsNullOrEmpty(longitude))
                     {
 
-                        double degreeLatitude = 0;
-                        double degreeLongitude = 0;
+                        double degreeLatitude = double.Parse(latitude.Trim(), System.Globalization.CultureInfo.InvariantCulture);
+                        double degreeLongitude = double.Parse(longitude.Trim(), System.Globalization.CultureInfo.InvariantCulture);
 
-                        degreeLatitude = double.Parse(latitude.Trim(), System.Globalization.CultureInfo.InvariantCulture);
-                        degreeLongitude = double.Parse(longitude.Trim(), System.Globalization.CultureInfo.InvariantCulture);
-
-                        mapping.Settings.SetSetting("openstreetmap", "defaultLatitude", CALRIBEX.LANVARO.Model.GIS.Coordinate.Degree2Radiant(degreeLatitude));
-                        mapping.Settings.SetSetting("openstreetmap", "defaultLongitude", CALRIBEX.LANVARO.Model.GIS.Coordinate.Degree2Radiant(degreeLongitude));
+                        mapping.Settings.SetSetting("openstreetmap", "defaultLatitude", Coordinate.Degree2Radiant(degreeLatitude));
+                        mapping.Settings.SetSetting("openstreetmap", "defaultLongitude", Coordinate.Degree2Radiant(degreeLongitude));
                     }
                 }
             }
